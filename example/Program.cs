@@ -107,11 +107,11 @@ public static class Program
         if (tag == "Star") thing.AddComponent<StarControl>();
         Engine.Frame();
         var trigger = tag is "Star" or "Enemy" or "Ball" or "Protect";
+        var message = trigger ? "OnTriggerEnter2D" : "OnCollisionEnter2D";
         object Contact(Collider2D c) => trigger ? c : new Collision2D { collider = c };
         foreach (var other in new[] { Find<HelpControl>(), Find<ProControl>(), Player })
         {
             if (other == null || !GameObject.FindObjectsOfType<Collider2D>().Contains(collider)) continue;
-            var message = trigger ? "OnTriggerEnter2D" : "OnCollisionEnter2D";
             other.SendMessage(message, Contact(collider));
             thing.SendMessage(message, Contact(other.GetComponent<Collider2D>()));
             Engine.Frame();

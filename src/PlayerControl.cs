@@ -46,13 +46,13 @@ public class PlayerControl : MonoBehaviour
                     jump--;
                     // Restores gravity after 3 seconds even if the player landed earlier; Invoke
                     // uses the method name string.
-                    Invoke("re", 3f);
+                    Invoke("EndSlowFall", 3f);
                 }
             } 
         }
     }
 
-    private void re()
+    private void EndSlowFall()
     {
         // Sets 2 rather than any value configured in the inspector.
         rBody.gravityScale = 2f;

@@ -68,7 +68,6 @@ public class PlayerControl : MonoBehaviour
             // calls.
             GetComponent<Transform>().localScale = new Vector3(0.5f, 0.5f, 1);
             Invoke("Downout", 1f);
-            var ani = GetComponent<Animator>();
             AudioManager.Instance.PlaySound("跳");
             ani.SetBool("down", true);
         }
